@@ -1,0 +1,50 @@
+// Stand-in for Unity Ads: no ad is shown; Show prints its line and reports the result that a test
+// may set beforehand (Finished otherwise).
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult
+    {
+        Failed,
+        Skipped,
+        Finished
+    }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        static bool initialized;
+        public static ShowResult nextResult = ShowResult.Finished;
+
+        public static void Initialize(string gameId)
+        {
+            initialized = true;
+        }
+
+        public static bool IsReady()
+        {
+            return initialized;
+        }
+
+        public static void Show(string placementId)
+        {
+            Show(placementId, null);
+        }
+
+        public static void Show(string placementId, ShowOptions showOptions)
+        {
+            ShowResult result = nextResult;
+            nextResult = ShowResult.Finished;
+            Engine.Print("ad " + placementId + " " + result);
+            if (showOptions != null && showOptions.resultCallback != null)
+            {
+                showOptions.resultCallback(result);
+            }
+        }
+    }
+}

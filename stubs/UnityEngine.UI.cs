@@ -20,13 +20,12 @@ namespace UnityEngine.UI
     public class Slider : Behaviour
     {
         float current;
-        public float minValue;
         public float maxValue = 1;
 
         public float value
         {
             get { return current; }
-            set { current = System.Math.Clamp(value, minValue, maxValue); }
+            set { current = System.Math.Clamp(value, 0, maxValue); }
         }
     }
 }

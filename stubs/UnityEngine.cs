@@ -316,7 +316,6 @@ namespace UnityEngine
 
     public enum ForceMode2D
     {
-        Force,
         Impulse
     }
 
@@ -328,7 +327,7 @@ namespace UnityEngine
 
         public void AddTorque(float torque, ForceMode2D mode)
         {
-            angularVelocity += mode == ForceMode2D.Impulse ? torque : torque * Time.deltaTime;
+            angularVelocity += torque;
         }
     }
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using DG.Tweening;
-using SocialConnector;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -74,8 +73,7 @@ public class BattleTests
         Assert.True(Play.Get<ParticleSystem>("Gear").isStopped);
         Assert.False(special.interactable);
         Assert.True(player.muteki && player.mutekiImage.activeSelf && collider.enabled);
-        Pause pause = Play.Find<Pause>();
-        Color[] colors = (Color[])typeof(Pause).GetField("color", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(pause);
+        Color[] colors = { new Color(1, 0.5f, 0, 1), new Color(0, 0.5f, 1, 1) };
         Assert.Equal(colors[0], Play.Get<ParticleSystem>("SpecialPar").main.startColor);
         Assert.Equal(colors[0], Play.Get<ParticleSystem>("SpecialBurstPar").main.startColor);
         Assert.Equal(colors[0], Play.Find<MeleeWeaponTrail>()._colors[0]);

@@ -8,11 +8,6 @@ public class BattleTests
 {
     static readonly object[] FromMenu = { "nanido", 1, "money", 100 };
 
-    static void Press(string command)
-    {
-        Program.Run("press " + command);
-    }
-
     [Fact]
     public void TutorialPagesMoveByHandAndWhenTheSliderFills()
     {
@@ -23,13 +18,13 @@ public class BattleTests
         Engine.Run(0.3f);
         Assert.Equal(-1200, pages.localPosition.x);
         Assert.True(slider.value < 30);
-        Press("Tutrial.InputLeft");
-        Press("Tutrial.InputLeft");
+        Play.Press("Tutrial.InputLeft");
+        Play.Press("Tutrial.InputLeft");
         Engine.Run(0.3f);
         Assert.Equal(-200, pages.localPosition.x);
         for (int i = 0; i < 10; i++)
         {
-            Press("Tutrial.InputRight");
+            Play.Press("Tutrial.InputRight");
         }
         Engine.Frame();
         Assert.Contains("scene Menu", Play.Output);
@@ -39,7 +34,7 @@ public class BattleTests
     public void TutorialClosesWhenFalsing()
     {
         Play.Open("Tutorial");
-        Press("Tutrial.Falsing");
+        Play.Press("Tutrial.Falsing");
         float value = Play.Get<Slider>("Slider").value;
         Engine.Run(1);
         Assert.False(Play.Named("Tutrial").activeSelf);
@@ -53,10 +48,10 @@ public class BattleTests
         Slider hp = Play.Get<Slider>("PlayerUI");
         Button heal = Play.Get<Button>("HealButton");
         Assert.True(heal.interactable);
-        Press("Pause.Heal");
+        Play.Press("Pause.Heal");
         Assert.Equal(80, hp.value);
         Assert.Equal("残り 1", Play.Get<Text>("HealText").text);
-        Press("Pause.Heal");
+        Play.Press("Pause.Heal");
         Assert.Equal(100, hp.value);
         Assert.Equal(0, ES2.Load<int>("heal"));
         Assert.False(heal.interactable);
@@ -69,7 +64,7 @@ public class BattleTests
         Assert.False(Play.Get<ParticleSystem>("Gear").isStopped);
         Player player = Play.Find<Player>();
         Collider collider = Play.Get<Collider>("SpecialCollider");
-        Press("Pause.Special");
+        Play.Press("Pause.Special");
         Assert.True(Play.Get<ParticleSystem>("Gear").isStopped);
         Assert.False(special.interactable);
         Assert.True(player.muteki && player.mutekiImage.activeSelf && collider.enabled);
@@ -80,7 +75,7 @@ public class BattleTests
         Assert.Equal(0.8f, Play.Get<Rigidbody2D>("Gear").angularDrag, 3);
         Engine.Run(0.9f);
         Assert.False(player.muteki || player.mutekiImage.activeSelf || collider.enabled);
-        Press("Pause.Special");
+        Play.Press("Pause.Special");
         Assert.Equal(colors[1], Play.Get<ParticleSystem>("SpecialPar").main.startColor);
     }
 
@@ -93,11 +88,11 @@ public class BattleTests
         Program.Run("rtap");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Play.Named("PauseCanvas").activeSelf);
-        Press("Pause.Play");
+        Play.Press("Pause.Play");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Play.Named("PauseCanvas").activeSelf);
 
-        Press("Pause.Share");
+        Play.Press("Pause.Share");
         Assert.True(Play.Named("ScshoCam").activeSelf);
         Engine.Run(0.1f);
         Assert.False(Play.Named("ScshoCam").activeSelf);
@@ -106,12 +101,12 @@ public class BattleTests
         Assert.Contains("share 戦闘中！ #FlowerBlade2  | https://game.example/flowerblade2 | " + image, Play.Output);
 
         Program.Run("rtap");
-        Press("Pause.Restart");
+        Play.Press("Pause.Restart");
         Assert.Equal(1, Time.timeScale);
         Assert.True(Play.Find<CameraFilterPack_Drawing_Paper3>().enabled);
         Engine.Run(2.1f);
         Assert.Equal(2, Play.Count("scene Battle2"));
-        Press("Pause.Home");
+        Play.Press("Pause.Home");
         Engine.Run(2.1f);
         Assert.Contains("scene Menu", Play.Output);
     }
@@ -172,12 +167,12 @@ public class BattleTests
         Engine.Run(0.8f);
         Assert.Equal(start.ToString(), camera.position.ToString());
 
-        Press("Gear.Accel 100");
+        Play.Press("Gear.Accel 100");
         Assert.Equal(0.5f, Play.Get<Rigidbody2D>("Gear").angularVelocity);
 
         CameraFilterPack_Drawing_Paper3 paper = Play.Find<CameraFilterPack_Drawing_Paper3>();
-        Press("CameraEffectController.EnableEffect");
-        Press("CameraEffectController.DestroyEffectCor 0.5");
+        Play.Press("CameraEffectController.EnableEffect");
+        Play.Press("CameraEffectController.DestroyEffectCor 0.5");
         Engine.Run(0.45f);
         Assert.True(paper.enabled);
         Engine.Run(0.1f);
@@ -192,7 +187,7 @@ public class BattleTests
     {
         Play.Open("Battle3", FromMenu);
         Engine.Run(65);
-        Press("Score.TimeScore");
+        Play.Press("Score.TimeScore");
         Assert.False(Play.Named("PlayerUI").activeSelf || Play.Named("EnemyUI").activeSelf);
         Assert.True(Play.Named("Result").activeSelf);
         Assert.Equal("Monster 3", Play.Get<Text>("MonsterName").text);
@@ -200,13 +195,13 @@ public class BattleTests
         Assert.Equal("1:5", Play.Get<Text>("Now").text);
         Assert.Equal(new[] { 1, 5, 3, 3, 130 }, new[] { "h3highMin", "h3highSec", "clear", "kabegaming", "money" }.Select(ES2.Load<int>));
         Assert.False(ES2.Load<bool>("fire"));
-        Press("Score.Share");
+        Play.Press("Score.Share");
         Engine.Frame();
         Assert.Contains("share Monster 3撃破！ #FlowerBlade2 ", Play.Output);
 
         Program.Run("scene Battle3");
         Engine.Run(70);
-        Press("Score.TimeScore");
+        Play.Press("Score.TimeScore");
         Assert.Equal("1:5", Play.Get<Text>("Best").text);
         Assert.Equal(5, ES2.Load<int>("h3highSec"));
     }
@@ -215,12 +210,12 @@ public class BattleTests
     public void ResultKeepsClearOnLowerStagesAndNoRecordOnATieOrUnknownDifficulty()
     {
         Play.Open("Battle2", "nanido", 0, "money", 0, "clear", 5, "kabegaming", 0, "2highMin", 0, "2highSec", 0);
-        Press("Score.TimeScore");
+        Play.Press("Score.TimeScore");
         Assert.Equal("0:0", Play.Get<Text>("Best").text);
         Assert.Equal(new[] { 5, 0, 20 }, new[] { "clear", "kabegaming", "money" }.Select(ES2.Load<int>));
 
         Play.Open("Battle2", "nanido", 7, "money", 0);
-        Press("Score.TimeScore");
+        Play.Press("Score.TimeScore");
         Assert.Equal("0:0", Play.Get<Text>("Best").text);
         Assert.False(ES2.Exists("2highMin"));
     }
@@ -229,32 +224,29 @@ public class BattleTests
     public void ResultGoesToEndingAfterStageEight()
     {
         Play.Open("Battle8", FromMenu);
-        Press("Score.TimeScore");
-        Engine.Run(7.4f);
-        Assert.DoesNotContain("scene Ending", Play.Output);
-        Engine.Run(0.2f);
-        Assert.Contains("scene Ending", Play.Output);
+        Play.Press("Score.TimeScore");
+        Play.AssertLoadsAfter("Ending", 7.4f);
     }
 
     [Fact]
     public void ResultShowsAnAdEveryThirdHomeOrRestart()
     {
         Play.Open("Battle4", FromMenu);
-        Press("Score.Home");
+        Play.Press("Score.Home");
         Engine.Run(1.6f);
         Assert.Contains("scene Menu", Play.Output);
         Program.Run("scene Battle4");
         Engine.Frame();
-        Press("Score.Restart");
+        Play.Press("Score.Restart");
         Engine.Run(1.6f);
-        Press("Score.Restart");
+        Play.Press("Score.Restart");
         Assert.Equal(0, ES2.Load<int>("ads"));
         Assert.Equal(1, Play.Count("ad rewardedVideo Finished"));
         Engine.Run(1.6f);
         Assert.Equal(4, Play.Count("scene Battle4"));
 
         Play.Open("Battle4", "nanido", 0, "money", 0, "ads", 2, "adsDisable", true);
-        Press("Score.Home");
+        Play.Press("Score.Home");
         Assert.DoesNotContain("ad rewardedVideo", Play.Output);
     }
 }

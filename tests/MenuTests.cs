@@ -6,11 +6,6 @@ using Xunit;
 
 public class MenuTests
 {
-    static void Press(string command)
-    {
-        Program.Run("press " + command);
-    }
-
     static void AssertPaper(float correction, float fade, float corner)
     {
         CameraFilterPack_Drawing_Paper3 paper = Play.Find<CameraFilterPack_Drawing_Paper3>();
@@ -53,12 +48,12 @@ public class MenuTests
         Engine.Tap(0, 960, 540);
         Assert.Equal(17, Play.Count("sound hit"));
 
-        Press("MenuScene.MenuNarabe 1");
+        Play.Press("MenuScene.MenuNarabe 1");
         Engine.Run(0.2f);
         Transform store = Play.Named("StorePanel").transform;
         Assert.Equal("(-150, 0, 0) (1, 1, 1)", store.position + " " + store.localScale);
         Assert.Equal(0, Play.Named("SelectPanel").transform.localScale.x);
-        Press("MenuScene.MenuNarabe 1");
+        Play.Press("MenuScene.MenuNarabe 1");
         Engine.Run(0.2f);
         Assert.False(store.gameObject.activeSelf);
     }
@@ -67,37 +62,34 @@ public class MenuTests
     public void StageSelectUnlocksShowsBestTimeAndStartsBattle()
     {
         Play.Open("Menu", "3highMin", 1, "3highSec", 5, "e3highMin", 2, "e3highSec", 7);
-        Press("MenuScene.MenuNarabe 0");
+        Play.Press("MenuScene.MenuNarabe 0");
         Assert.Equal(new[] { true, false, false, false, false, false, false, false }, Enumerable.Range(1, 8).Select(i => Play.Get<Button>("Level" + i).interactable));
         Assert.False(Play.Named("Level9").activeSelf);
-        Press("MonsterSelectScript.LevelSelect 3");
+        Play.Press("MonsterSelectScript.LevelSelect 3");
         Assert.Equal(new[] { "Monster3" }, Engine.objects.Where(o => o.name.StartsWith("Monster") && o.activeSelf).Select(o => o.name));
         Assert.Equal("TIME 1:5", Play.Get<Text>("BestTime").text);
-        Press("MonsterSelectScript.NanidoSelectLeft");
+        Play.Press("MonsterSelectScript.NanidoSelectLeft");
         Assert.Equal("Easy", Play.Get<Text>("Difficulty").text);
         Assert.Equal("TIME 2:7", Play.Get<Text>("BestTime").text);
-        Press("MonsterSelectScript.BattleStart");
+        Play.Press("MonsterSelectScript.BattleStart");
         Assert.Equal(1, Play.Count("sound hit"));
         Assert.Equal(-1, ES2.Load<int>("nanido"));
-        Engine.Run(2.9f);
-        Assert.DoesNotContain("scene Battle3", Play.Output);
-        Engine.Run(0.2f);
-        Assert.Contains("scene Battle3", Play.Output);
+        Play.AssertLoadsAfter("Battle3", 2.9f);
     }
 
     [Fact]
     public void StageSelectOpensAllLevelsAtEightClearsAndKeepsDifficultyInRange()
     {
         Play.Open("Menu", "clear", 8);
-        Press("MenuScene.MenuNarabe 0");
+        Play.Press("MenuScene.MenuNarabe 0");
         Assert.True(Enumerable.Range(1, 8).All(i => Play.Get<Button>("Level" + i).interactable));
         Assert.True(Play.Named("Level9").activeSelf);
-        Press("MonsterSelectScript.NanidoSelectLeft");
-        Press("MonsterSelectScript.NanidoSelectLeft");
+        Play.Press("MonsterSelectScript.NanidoSelectLeft");
+        Play.Press("MonsterSelectScript.NanidoSelectLeft");
         Assert.Equal(-1, ES2.Load<int>("nanido"));
-        Press("MonsterSelectScript.NanidoSelectRight");
-        Press("MonsterSelectScript.NanidoSelectRight");
-        Press("MonsterSelectScript.NanidoSelectRight");
+        Play.Press("MonsterSelectScript.NanidoSelectRight");
+        Play.Press("MonsterSelectScript.NanidoSelectRight");
+        Play.Press("MonsterSelectScript.NanidoSelectRight");
         Assert.Equal("Hard", Play.Get<Text>("Difficulty").text);
         Assert.Equal(1, ES2.Load<int>("nanido"));
     }
@@ -108,11 +100,11 @@ public class MenuTests
         Play.Open("Menu");
         Text money = Play.Get<Text>("Money");
         Assert.Equal("100  P", money.text);
-        Press("StoreSelct.HealItem");
+        Play.Press("StoreSelct.HealItem");
         Assert.Equal("70  P", money.text);
         Assert.Equal(1, ES2.Load<int>("heal"));
-        Press("StoreSelct.HealItem");
-        Press("StoreSelct.FireItem");
+        Play.Press("StoreSelct.HealItem");
+        Play.Press("StoreSelct.FireItem");
         Assert.Equal("40  P", money.text);
         Assert.Equal(2, ES2.Load<int>("heal"));
         Assert.False(ES2.Exists("fire"));
@@ -123,7 +115,7 @@ public class MenuTests
     public void StoreSellsFireOnce()
     {
         Play.Open("Menu", "money", 100);
-        Press("StoreSelct.FireItem");
+        Play.Press("StoreSelct.FireItem");
         Assert.Equal("20  P", Play.Get<Text>("Money").text);
         Assert.True(ES2.Load<bool>("fire"));
         Assert.False(Play.Get<Button>("FireButton").interactable);
@@ -133,21 +125,21 @@ public class MenuTests
     public void OtherPaysForTheAdOpensLinksAndPanels()
     {
         Play.Open("Menu", "money", 40);
-        Press("OtherSelect.MoviePlay");
+        Play.Press("OtherSelect.MoviePlay");
         Assert.Contains("ad rewardedVideo Finished", Play.Output);
         Assert.Equal("140  P", Play.Get<Text>("Point").text);
-        Press("OtherSelect.OpenZenrolioTwitter");
-        Press("OtherSelect.OpenWeb");
-        Press("OtherSelect.OpenPon");
-        Press("OtherSelect.PonPon");
+        Play.Press("OtherSelect.OpenZenrolioTwitter");
+        Play.Press("OtherSelect.OpenWeb");
+        Play.Press("OtherSelect.OpenPon");
+        Play.Press("OtherSelect.PonPon");
         Assert.Equal(4, Play.Output.Split('\n').Count(l => l.StartsWith("url https://")));
-        Press("OtherSelect.MovieParmi");
-        Press("OtherSelect.OpenOtOt");
+        Play.Press("OtherSelect.MovieParmi");
+        Play.Press("OtherSelect.OpenOtOt");
         Engine.Run(0.3f);
         Assert.Equal(1, Play.Named("MovieParmi").transform.localScale.x);
         Assert.Equal(1, Play.Named("OtherOthers").transform.localScale.x);
-        Press("OtherSelect.CancelMovie");
-        Press("OtherSelect.CloseOtOt");
+        Play.Press("OtherSelect.CancelMovie");
+        Play.Press("OtherSelect.CloseOtOt");
         Engine.Run(0.3f);
         Assert.Equal(0, Play.Named("MovieParmi").transform.localScale.x);
         Assert.Equal(0, Play.Named("OtherOthers").transform.localScale.x);
@@ -158,7 +150,7 @@ public class MenuTests
     {
         Play.Open("Menu", "money", 40);
         Advertisement.nextResult = ShowResult.Failed;
-        Press("OtherSelect.MoviePlay");
+        Play.Press("OtherSelect.MoviePlay");
         Assert.Contains("ad rewardedVideo Failed", Play.Output);
         Assert.Equal(40, ES2.Load<int>("money"));
     }
@@ -170,12 +162,12 @@ public class MenuTests
         Assert.Equal(0, ES2.Load<int>("clear"));
         Assert.Equal(0, ES2.Load<int>("kabegami"));
         Image image = Play.Get<Image>("Wallpaper");
-        Press("Kabegami.InputRight");
+        Play.Press("Kabegami.InputRight");
         Assert.Equal("wallpaper1", image.sprite.name);
         Assert.Equal(1, ES2.Load<int>("kabegami"));
-        Press("Kabegami.InputRight");
+        Play.Press("Kabegami.InputRight");
         Assert.Equal("wallpaper0", image.sprite.name);
-        Press("Kabegami.InputLeft");
+        Play.Press("Kabegami.InputLeft");
         Assert.Equal("Wallpaper 1", Play.Get<Text>("WallpaperTitle").text);
         Program.Run("scene Menu");
         Assert.Equal("wallpaper1", Play.Get<Image>("Wallpaper").sprite.name);
@@ -199,16 +191,16 @@ public class MenuTests
     {
         Play.Open("Menu");
         Text title = Play.Get<Text>("TipTitle");
-        Press("Tips.InputLeft");
+        Play.Press("Tips.InputLeft");
         Assert.Equal("Tip 4", title.text);
-        Press("Tips.InputRight");
+        Play.Press("Tips.InputRight");
         Assert.Equal("Tip 0", title.text);
-        Press("Tips.InputRight");
-        Press("Tips.InputTips");
+        Play.Press("Tips.InputRight");
+        Play.Press("Tips.InputTips");
         Engine.Run(0.3f);
         Assert.True(Play.Named("Tip 1").activeSelf);
         Assert.Equal(1, Play.Named("Tip").transform.localScale.x);
-        Press("Tips.Finish");
+        Play.Press("Tips.Finish");
         Engine.Run(0.3f);
         Assert.False(Play.Named("Tip 1").activeSelf);
         Assert.Equal(0, Play.Named("Tip").transform.localScale.x);

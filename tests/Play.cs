@@ -2,8 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Xunit;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// Opens a scene from the example's scene list as the program does, with a fresh save folder and
@@ -33,6 +34,21 @@ public static class Play
         Console.SetOut(output);
         Engine.Load(scene);
         Engine.Frame();
+    }
+
+    public static void Press(string command)
+    {
+        Program.Run("press " + command);
+    }
+
+    // Runs the frames of the given time, checks that the scene has not loaded yet, then that it
+    // loads within 0.2 s more.
+    public static void AssertLoadsAfter(string scene, float seconds)
+    {
+        Engine.Run(seconds);
+        Assert.DoesNotContain("scene " + scene, Output);
+        Engine.Run(0.2f);
+        Assert.Contains("scene " + scene, Output);
     }
 
     public static string Output

@@ -5,11 +5,6 @@ using Xunit;
 
 public class TimeAttackTests
 {
-    static void Press(string command)
-    {
-        Program.Run("press " + command);
-    }
-
     static void Open(int select, int hige)
     {
         Play.Open("Ending");
@@ -27,8 +22,8 @@ public class TimeAttackTests
         Assert.Equal("最高記録：1体", Play.Get<Text>("HighScore").text);
         Engine.Run(1.1f);
         Assert.Equal("残り時間：29", Play.Get<Text>("LastTime").text);
-        Press("SystemManager.ScorePlus");
-        Press("SystemManager.ScorePlus");
+        Play.Press("SystemManager.ScorePlus");
+        Play.Press("SystemManager.ScorePlus");
         Assert.Equal("撃破数：2体", Play.Get<Text>("Score").text);
         Assert.True(Play.Get<Text>("TimePlus").enabled);
         Engine.Run(0.15f);
@@ -38,7 +33,7 @@ public class TimeAttackTests
         Assert.True(Play.Named("Stops").activeSelf);
         Engine.Run(5);
         Assert.Equal("残り時間：29", Play.Get<Text>("LastTime").text);
-        Press("SystemManager.Play");
+        Play.Press("SystemManager.Play");
         Engine.Run(30.2f);
         Assert.Equal("残り時間：0", Play.Get<Text>("LastTime").text);
         Assert.Equal("撃破数：2体", Play.Get<Text>("GameOverText").text);
@@ -47,16 +42,16 @@ public class TimeAttackTests
         Program.Run("scene TimeAttack");
         Engine.Frame();
         Assert.Equal("最高記録：2体", Play.Get<Text>("HighScore").text);
-        Press("SystemManager.ScorePlus");
-        Press("SystemManager.GameOver false");
+        Play.Press("SystemManager.ScorePlus");
+        Play.Press("SystemManager.GameOver false");
         Assert.Equal("失敗", Play.Get<Text>("GameOverText").text);
         Assert.Equal(2, PlayerPrefs.GetInt("hige"));
 
-        Press("SystemManager.ScreenShotMode");
+        Play.Press("SystemManager.ScreenShotMode");
         Assert.False(Play.Named("HighScorePanel").activeSelf);
         Program.Run("tap 1 1");
         Assert.True(Play.Named("HighScorePanel").activeSelf);
-        Press("SystemManager.SceneChange 1");
+        Play.Press("SystemManager.SceneChange 1");
         Engine.Frame();
         Assert.Equal(1, Time.timeScale);
         Assert.Contains("scene Menu", Play.Output);
@@ -67,7 +62,7 @@ public class TimeAttackTests
     {
         Open(1, 0);
         Program.Run("rtap");
-        Press("SystemManager.SpecialAttack SpecialButton");
+        Play.Press("SystemManager.SpecialAttack SpecialButton");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Play.Named("SpecialButton").activeSelf);
         Assert.True(Play.Get<Collider>("SpecialCollider").enabled);
@@ -87,8 +82,8 @@ public class TimeAttackTests
         Engine.Run(2);
         Assert.DoesNotContain(Engine.objects, o => o.name == "Creater(Clone)");
         Assert.Equal("残り時間：30", Play.Get<Text>("LastTime").text);
-        Press("SystemManager.ScorePlus");
-        Press("SystemManager.GameOver true");
+        Play.Press("SystemManager.ScorePlus");
+        Play.Press("SystemManager.GameOver true");
         Assert.Equal(3, PlayerPrefs.GetInt("hige"));
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(original.name + "(Clone)");
             copy.tag = original.tag;
-            copy.SetActive(original.activeSelf);
             copy.components.Clear();
             foreach (Component c in original.components)
             {
@@ -28,7 +27,7 @@ namespace UnityEngine
             copy.transform = copy.GetComponent<Transform>();
             copy.transform.parent = null;
             copy.transform.localPosition = original.transform.position;
-            Engine.Wake();
+            copy.SetActive(original.activeSelf);
             return copy;
         }
 

@@ -9,6 +9,9 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
+    // Stands for the game ID that the ads dashboard gives this game.
+    const string AdsGameId = "1000000";
+
     public static void Register()
     {
         GameObject hit = new GameObject("HitEffect");
@@ -135,7 +138,7 @@ public static class Scenes
         AudioSource sound = Sound(system, "hit");
         Add<StoreSelct>(system, "shojikinText", money, "fireButton", fire);
         Add<MonsterSelectScript>(system, "higeText", best, "monsterSelectObj", monsters, "startSE", sound, "nanidoText", difficulty, "level9Button", level9);
-        Add<OtherSelect>(system, "pointText", point, "movieParmi", movie, "otherOthers", others);
+        Add<OtherSelect>(system, "pointText", point, "movieParmi", movie, "otherOthers", others, "gameId", AdsGameId);
         Add<Kabegami>(system, "spriteSets", wallpapers, "image", wallpaper, "titleText", wallpaperTitle, "kabegaming", kabegaming, "kabegamingTxt", kabegamingText);
         Add<Tips>(system, "tips", tips, "parent", tipParent, "TipsTitle", tipTitles, "titleText", tipTitle);
     }
@@ -191,7 +194,7 @@ public static class Scenes
         Add<HitStop>(system);
         Add<CameraControll>(system);
         Add<SocialConnector.Pause>(system, "pauseCanvas", pauseCanvas, "specialCol", collider, "specialPar", specialParticles, "healButton", heal, "spButton", special, "healTxt", healText, "color", colors);
-        Add<SocialConnector.Score>(system, "highText", best, "nowText", now, "child", result, "monNameText", monsterName, "stageInt", stage);
+        Add<SocialConnector.Score>(system, "highText", best, "nowText", now, "child", result, "monNameText", monsterName, "stageInt", stage, "gameId", AdsGameId);
     }
 
     static void BuildTimeAttack()

@@ -11,10 +11,12 @@ public class OtherSelect : MonoBehaviour
     private GameObject movieParmi;
     [SerializeField]
     private GameObject otherOthers;
+    [SerializeField]
+    private string gameId;
 
     private void Awake()
     {
-        Advertisement.Initialize("rewardedVideo");
+        Advertisement.Initialize(gameId);
     }
 
     public void MovieParmi()

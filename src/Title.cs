@@ -27,9 +27,10 @@ public class Title : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Taps are ignored until Ok sets the flag 0.5 s after Awake.
+        // Taps are ignored until Ok sets the flag 0.5 s after Awake, and again after the first one.
         if (ok && Input.GetMouseButtonDown(0))
         {
+            ok = false;
             StartCoroutine(ChangeScene());
         }
     }

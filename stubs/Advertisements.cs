@@ -1,6 +1,8 @@
 // Stand-in for Unity Ads: no ad is shown; Show prints its line and reports the result that a test
-// may set beforehand (Finished otherwise).
+// may set beforehand (Finished otherwise). As with the service, only a game ID (the digits that
+// the ads dashboard gives) initializes it, and no ad is ready before that.
 using System;
+using System.Linq;
 
 namespace UnityEngine.Advertisements
 {
@@ -23,7 +25,10 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId)
         {
-            initialized = true;
+            if (!string.IsNullOrEmpty(gameId) && gameId.All(char.IsDigit))
+            {
+                initialized = true;
+            }
         }
 
         public static bool IsReady()

@@ -35,6 +35,8 @@ namespace SocialConnector
         [SerializeField]
         private int stageInt;
         private int nanido;
+        [SerializeField]
+        private string gameId;
 
         private string imagePath
         {
@@ -43,7 +45,7 @@ namespace SocialConnector
 
         private void Awake()
         {
-            Advertisement.Initialize("rewardedVideo");
+            Advertisement.Initialize(gameId);
         }
 
         // Start is called before the first frame update
